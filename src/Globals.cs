@@ -30,7 +30,7 @@ public class Globals
 //GAME STATE TYPE
 //GAME STATE TYPE
 //**********************************
-	public enum gamestate{ howtoplay, prestart, playing, deadslowing, dead, raceoverslowing, raceoverwait, raceover,
+	public enum gamestate{ howtoplay, prestart, starting, playing, deadslowing, dead, raceoverslowing, raceoverwait, raceover,
 							levelover, leveloverleaving, prefadeout, fadingout};
 	public static gamestate GameState = gamestate.howtoplay;
 
@@ -39,7 +39,7 @@ public class Globals
 //**********************************
 	public enum gamemode
 	{
-		endless, race, arcade
+		endless, race, arcade, storybook
 	};
 	public static gamemode GameMode = gamemode.endless;
 	

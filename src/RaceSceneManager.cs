@@ -343,7 +343,7 @@ public class RaceSceneManager : MonoBehaviour
                 }
             }
         }
-        else if (Globals.GameState == Globals.gamestate.start)
+        else if (Globals.GameState == Globals.gamestate.starting)
         {
             //dog run
             dogsworthAnimator.Play(Globals.characteranimationPrefix + "run", 0, 0f);
