@@ -145,7 +145,7 @@ public class Globals
 	{
 		// Best results, character unlocks and arcade values are left untouched here; arcade state
 		// has its own reset.
-		GameState = gamestate.howtoplay;									//game state
+		GameState = gamestate.prestart;									//game state: a run waits in prestart through its fade-in
 		
 		// Scrolling starts stopped, unlike the 12,1 initial value, so speed must be set again
 		// before anything moves.
@@ -202,7 +202,7 @@ public class Globals
 	//********************
 	public static void StartGame()
 	{
-		GameState = gamestate.prestart;
+		GameState = gamestate.starting;
 	}
 	
 	

@@ -1,0 +1,241 @@
+using UnityEngine;
+
+/// <summary>The objects of a run scene (endless or race) that the tests reach for.</summary>
+public class RunScene
+{
+	public MonoBehaviour manager;
+	public InputManagerSideScroller input;
+	public PlayerController player;
+	public Animator playerAnimator;
+	public IcebergScript[] platforms = new IcebergScript[6];
+	public EnemyDogScript[] dogs = new EnemyDogScript[6];
+	public itembounce[] powerups = new itembounce[10];
+	public itembounce[] coins = new itembounce[25];
+	public Transform startButton, replay, mainmenu, rate, switchButton, quit, overlay, endlevel, boat;
+	public TextMesh score, best;
+	public UnlockScript unlock;
+	public EagleScript eagle;
+	public SturgeonScript sturgeon;
+	public VultureScript vulturehigh, vulturelow, vulturemiddle;
+	public SScamera shake;
+	public GameObject cannonball;
+}
+
+/// <summary>Builds the scenes as their scene files hold them, with blank sprites.</summary>
+public static class Scenes
+{
+	static readonly float[] bergWidths = { 12f, 10f, 8f, 0f, 14f, 14f };
+
+	public static GrowAndShrink Pop(Transform t, float rest)
+	{
+		GrowAndShrink grow = t.gameObject.AddComponent<GrowAndShrink>();
+		grow.restScale = new Vector2(rest, rest);
+		return grow;
+	}
+
+	public static Transform Ice(string name, float x, float y, float width)
+	{
+		return Build.Body(name, x, y, width, 2f);
+	}
+
+	public static IcebergScript Berg(int n, float x)
+	{
+		Transform t = Ice("platform" + n, x, -4f, bergWidths[0]);
+		t.gameObject.tag = "iceberg";
+		IcebergScript berg = t.gameObject.AddComponent<IcebergScript>();
+		berg.sprite0 = new Sprite(bergWidths[0], 2f);
+		berg.sprite1 = new Sprite(bergWidths[1], 2f);
+		berg.sprite2 = new Sprite(bergWidths[2], 2f);
+		berg.sprite4 = new Sprite(bergWidths[4], 2f);
+		berg.sprite5 = new Sprite(bergWidths[5], 2f);
+		Transform boat = Build.Sprite("dalmation" + n, 0f, 0.5f, 4f, 2f);
+		boat.parent = t;
+		berg.dalmation = boat;
+		t.gameObject.AddComponent<Animator>();
+		return berg;
+	}
+
+	public static EnemyDogScript Dog(int n, Transform berg, GameObject cannonball)
+	{
+		Transform t = Build.Body("enemydog" + n, berg.localPosition.x, -2f, 1f, 1f);
+		t.gameObject.AddComponent<BoxCollider2D>();
+		t.gameObject.AddComponent<Animator>();
+		EnemyDogScript dog = t.gameObject.AddComponent<EnemyDogScript>();
+		dog.parenticeberg = berg;
+		dog.shadow = Build.Sprite("shadow" + n, berg.localPosition.x, -2.6f, 1f, 0.2f);
+		dog.cannonballPrefab = cannonball;
+		dog.jumpsound = new AudioClip("jump");
+		dog.cannonsound = new AudioClip("cannon");
+		return dog;
+	}
+
+	public static itembounce Item(string name, itembounce.itemtype type, float x)
+	{
+		Transform t = Build.Body(name, x, -2f, 0.5f, 0.5f);
+		t.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
+		t.gameObject.AddComponent<Animator>();
+		itembounce item = t.gameObject.AddComponent<itembounce>();
+		item.type = type;
+		item.speedcollect = new AudioClip("speed");
+		item.invinciblecollect = new AudioClip("invincible");
+		item.coincollect = new AudioClip("coin");
+		return item;
+	}
+
+	public static GameObject Flyer(string name, float x, float y)
+	{
+		Transform t = Build.Body(name, x, y, 1.5f, 1f);
+		t.gameObject.AddComponent<BoxCollider2D>();
+		t.gameObject.AddComponent<Animator>();
+		return t.gameObject;
+	}
+
+	public static SimpleSpriteClass Portraits(Transform t, int count)
+	{
+		SimpleSpriteClass portraits = t.gameObject.AddComponent<SimpleSpriteClass>();
+		for (int i = 0; i < count; i++) typeof(SimpleSpriteClass).GetField("sprite" + i).SetValue(portraits, new Sprite(1f + i, 1f));
+		return portraits;
+	}
+
+	public static UnlockScript Unlock()
+	{
+		Transform pop = Build.Sprite("unlockpop", 0f, -36f, 4f, 2f);
+		Pop(pop, 1f);
+		UnlockScript unlock = pop.gameObject.AddComponent<UnlockScript>();
+		unlock.icon = Build.Sprite("unlockicon", 0f, -36f);
+		Portraits(unlock.icon, 7);
+		unlock.name = Build.Text("unlockname", 0f, -36f);
+		return unlock;
+	}
+
+	public static Transform Overlay()
+	{
+		return Build.Sprite("opaquelayer", 0f, 0f, 40f, 20f);
+	}
+
+	/// <summary>The endless scene, or with race the race scene, as its scene file holds it.</summary>
+	public static RunScene Run(bool race)
+	{
+		RunScene s = new RunScene();
+		Camera cam = Build.Camera();
+		s.shake = cam.gameObject.AddComponent<SScamera>();
+
+		GameObject ball = Build.Body("cannonball", 0f, 0f, 0.5f, 0.5f).gameObject;
+		ball.AddComponent<BoxCollider2D>();
+		ball.AddComponent<CannonBallScript>();
+		s.cannonball = StandIn.MakePrefab(ball);
+
+		Transform[] hills = new Transform[3], front = new Transform[3], rear = new Transform[4];
+		for (int i = 0; i < 3; i++) hills[i] = Ice("hills" + (i + 1), -10f + 20f * i, 1f, 20f);
+		for (int i = 0; i < 3; i++) front[i] = Ice("icefront" + (i + 1), -10f + 15f * i, -4.8f, 15f);
+		for (int i = 0; i < 4; i++) rear[i] = Ice("icerear" + (i + 1), -10f + 10f * i, -1f, 10f);
+		Transform[] bergs = new Transform[6];
+		for (int i = 0; i < 6; i++)
+		{
+			s.platforms[i] = Berg(i + 1, -5f + 16f * i);
+			bergs[i] = s.platforms[i].transform;
+			s.dogs[i] = Dog(i + 1, bergs[i], s.cannonball);
+		}
+		Transform[] powerups = new Transform[10], coins = new Transform[25], coins2 = new Transform[25];
+		for (int i = 0; i < 10; i++) { s.powerups[i] = Item("powerup" + i, itembounce.itemtype.speed, -20f); powerups[i] = s.powerups[i].transform; }
+		for (int i = 0; i < 25; i++) { s.coins[i] = Item("coin" + i, itembounce.itemtype.coin, 10f + 1.5f * i); coins[i] = s.coins[i].transform; }
+		for (int i = 0; i < 25; i++) coins2[i] = Item("coinb" + i, itembounce.itemtype.coin, 50f + 1.5f * i).transform;
+
+		Transform runner = Build.Body("dogsworth", -5f, -2f, 1f, 1f);
+		runner.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(0.6f, 0.8f);
+		s.playerAnimator = runner.gameObject.AddComponent<Animator>();
+		s.player = runner.gameObject.AddComponent<PlayerController>();
+		s.player.TapToJump = Build.Sprite("taptojump", 0f, 2f, 3f, 1f);
+		Pop(s.player.TapToJump, 1f);
+		s.player.powerupcontainer = Build.Sprite("powerupcontainer", 0f, 3f, 3f, 1f);
+		Pop(s.player.powerupcontainer, 1f);
+		s.player.poweruptext = Build.Text("poweruptext", 0f, 3f);
+		s.player.iceshadow = Build.Sprite("iceshadow", -5f, -2.6f, 1f, 0.2f);
+		foreach (string clip in new[] { "jumpsound", "eagledropsound", "deadinwatersound", "eaglesound", "sturgeonsound", "enemyhitsound", "jumpinboatsound" })
+			typeof(PlayerController).GetField(clip).SetValue(s.player, new AudioClip(clip));
+
+		GameObject eagle = Flyer("eagle", -16.5f, 3.5f);
+		s.eagle = eagle.AddComponent<EagleScript>();
+		eagle.GetComponent<BoxCollider2D>().enabled = false;
+		GameObject sturgeon = Flyer("sturgeon", -19f, -2.9f);
+		Object.Destroy(sturgeon.GetComponent<BoxCollider2D>());
+		s.sturgeon = sturgeon.AddComponent<SturgeonScript>();
+		s.player.Eagle = eagle;
+		s.player.Sturgeon = sturgeon;
+		s.vulturehigh = Flyer("vulturehigh", 17f, 1f).AddComponent<VultureScript>();
+		s.vulturelow = Flyer("vulturelow", 17f, -1.5f).AddComponent<VultureScript>();
+		s.vulturelow.isLow = true;
+		s.vulturemiddle = Flyer("vulturemiddle", 17f, 0f).AddComponent<VultureScript>();
+
+		s.endlevel = Build.Sprite("endlevel", 0f, 20f, 10f, 8f);
+		MoveAndBounce drop = s.endlevel.gameObject.AddComponent<MoveAndBounce>();
+		drop.movingDownEndPos = new Vector2(0f, 0f);
+		s.score = Build.Text("score", 0f, 1f);
+		s.best = Build.Text("bestscore", 0f, 0f);
+		s.replay = Build.Button("HUDreplay", -3f, -2f);
+		s.mainmenu = Build.Button("HUDmainmenu", 0f, -2f);
+		s.switchButton = Build.Button("HUDswitch", 3f, -2f);
+		s.rate = Build.Button("HUDrate", -3f, -3f);
+		s.quit = Build.Button("HUDquit", 3f, -3f);
+		foreach (Transform t in new[] { s.score.transform, s.best.transform, s.replay, s.mainmenu, s.switchButton, s.rate, s.quit }) t.parent = s.endlevel;
+		Transform tutorial = Build.Sprite("tutorial", 0f, -3f, 6f, 2f);
+		tutorial.gameObject.AddComponent<MoveAndBounce>().movingUpEndPos = new Vector2(0f, 2f);
+		s.unlock = Unlock();
+		s.overlay = Overlay();
+		s.startButton = Build.Button("HUDstartgame", 0f, 0f, 4f, 2f);
+		s.startButton.collider.enabled = false;
+
+		GameObject sceneManager = new GameObject("SceneManager");
+		if (race)
+		{
+			s.boat = Build.Body("WashBoat", 150f, -2f, 4f, 2f);
+			RaceSceneManager m = sceneManager.AddComponent<RaceSceneManager>();
+			m.hills1 = hills[0]; m.hills2 = hills[1]; m.hills3 = hills[2];
+			m.icefront1 = front[0]; m.icefront2 = front[1]; m.icefront3 = front[2];
+			m.icerear1 = rear[0]; m.icerear2 = rear[1]; m.icerear3 = rear[2]; m.icerear4 = rear[3];
+			m.platform1 = bergs[0]; m.platform2 = bergs[1]; m.platform3 = bergs[2]; m.platform4 = bergs[3]; m.platform5 = bergs[4]; m.platform6 = bergs[5];
+			m.enemydog1 = s.dogs[0].transform; m.enemydog2 = s.dogs[1].transform; m.enemydog3 = s.dogs[2].transform;
+			m.enemydog4 = s.dogs[3].transform; m.enemydog5 = s.dogs[4].transform; m.enemydog6 = s.dogs[5].transform;
+			m.powerupitems = powerups;
+			m.dogsworth = runner; m.vulturehigh = s.vulturehigh.transform; m.vulturelow = s.vulturelow.transform;
+			m.eagle = eagle.transform; m.sturgeon = sturgeon.transform; m.WashBoat = s.boat;
+			m.score = s.score; m.bestscore = s.best; m.endlevel = s.endlevel; m.tutorial = tutorial; m.unlockpop = s.unlock.transform;
+			m.opaquelayer = s.overlay; m.HUDstartgame = s.startButton; m.newcharactersound = new AudioClip("newcharacter");
+			s.manager = m;
+		}
+		else
+		{
+			EndlessSceneManager m = sceneManager.AddComponent<EndlessSceneManager>();
+			m.hills1 = hills[0]; m.hills2 = hills[1]; m.hills3 = hills[2];
+			m.icefront1 = front[0]; m.icefront2 = front[1]; m.icefront3 = front[2];
+			m.icerear1 = rear[0]; m.icerear2 = rear[1]; m.icerear3 = rear[2]; m.icerear4 = rear[3];
+			m.platform1 = bergs[0]; m.platform2 = bergs[1]; m.platform3 = bergs[2]; m.platform4 = bergs[3]; m.platform5 = bergs[4]; m.platform6 = bergs[5];
+			m.enemydog1 = s.dogs[0].transform; m.enemydog2 = s.dogs[1].transform; m.enemydog3 = s.dogs[2].transform;
+			m.enemydog4 = s.dogs[3].transform; m.enemydog5 = s.dogs[4].transform; m.enemydog6 = s.dogs[5].transform;
+			m.powerupitems = powerups; m.coins = coins; m.coins2 = coins2;
+			m.dogsworth = runner; m.vulturehigh = s.vulturehigh.transform; m.vulturelow = s.vulturelow.transform; m.vulturemiddle = s.vulturemiddle.transform;
+			m.eagle = eagle.transform; m.sturgeon = sturgeon.transform;
+			m.score = s.score; m.bestscore = s.best; m.endlevel = s.endlevel; m.tutorial = tutorial; m.unlockpop = s.unlock.transform;
+			m.opaquelayer = s.overlay; m.HUDstartgame = s.startButton; m.newcharactersound = new AudioClip("newcharacter");
+			s.manager = m;
+		}
+		s.input = sceneManager.AddComponent<InputManagerSideScroller>();
+		s.input.player = runner;
+		s.input.menublipsound = new AudioClip("menublip");
+		s.input.HUDstartgame = s.startButton;
+		if (race) s.input.HUDreplayrace = s.replay; else s.input.HUDreplayendless = s.replay;
+		s.input.HUDmainmenu = s.mainmenu;
+		s.input.HUDrate = s.rate;
+		s.input.HUDswitch = s.switchButton;
+		s.input.HUDquit = s.quit;
+		return s;
+	}
+
+	/// <summary>Runs the fade-in and presses the start button: the run is playing afterwards.</summary>
+	public static void Start(RunScene s)
+	{
+		StandIn.RunUntil(() => s.startButton.collider.enabled, 120);
+		Build.Tap(s.startButton);
+		StandIn.RunFrame();
+	}
+}
