@@ -189,35 +189,28 @@ public static class Scenes
 		if (race)
 		{
 			s.boat = Build.Body("WashBoat", 150f, -2f, 4f, 2f);
-			RaceSceneManager m = sceneManager.AddComponent<RaceSceneManager>();
-			m.hills1 = hills[0]; m.hills2 = hills[1]; m.hills3 = hills[2];
-			m.icefront1 = front[0]; m.icefront2 = front[1]; m.icefront3 = front[2];
-			m.icerear1 = rear[0]; m.icerear2 = rear[1]; m.icerear3 = rear[2]; m.icerear4 = rear[3];
-			m.platform1 = bergs[0]; m.platform2 = bergs[1]; m.platform3 = bergs[2]; m.platform4 = bergs[3]; m.platform5 = bergs[4]; m.platform6 = bergs[5];
-			m.enemydog1 = s.dogs[0].transform; m.enemydog2 = s.dogs[1].transform; m.enemydog3 = s.dogs[2].transform;
-			m.enemydog4 = s.dogs[3].transform; m.enemydog5 = s.dogs[4].transform; m.enemydog6 = s.dogs[5].transform;
-			m.powerupitems = powerups;
-			m.dogsworth = runner; m.vulturehigh = s.vulturehigh.transform; m.vulturelow = s.vulturelow.transform;
-			m.eagle = eagle.transform; m.sturgeon = sturgeon.transform; m.WashBoat = s.boat;
-			m.score = s.score; m.bestscore = s.best; m.endlevel = s.endlevel; m.tutorial = tutorial; m.unlockpop = s.unlock.transform;
-			m.opaquelayer = s.overlay; m.HUDstartgame = s.startButton; m.newcharactersound = new AudioClip("newcharacter");
-			s.manager = m;
+			s.manager = sceneManager.AddComponent<RaceSceneManager>();
 		}
 		else
 		{
-			EndlessSceneManager m = sceneManager.AddComponent<EndlessSceneManager>();
-			m.hills1 = hills[0]; m.hills2 = hills[1]; m.hills3 = hills[2];
-			m.icefront1 = front[0]; m.icefront2 = front[1]; m.icefront3 = front[2];
-			m.icerear1 = rear[0]; m.icerear2 = rear[1]; m.icerear3 = rear[2]; m.icerear4 = rear[3];
-			m.platform1 = bergs[0]; m.platform2 = bergs[1]; m.platform3 = bergs[2]; m.platform4 = bergs[3]; m.platform5 = bergs[4]; m.platform6 = bergs[5];
-			m.enemydog1 = s.dogs[0].transform; m.enemydog2 = s.dogs[1].transform; m.enemydog3 = s.dogs[2].transform;
-			m.enemydog4 = s.dogs[3].transform; m.enemydog5 = s.dogs[4].transform; m.enemydog6 = s.dogs[5].transform;
-			m.powerupitems = powerups; m.coins = coins; m.coins2 = coins2;
-			m.dogsworth = runner; m.vulturehigh = s.vulturehigh.transform; m.vulturelow = s.vulturelow.transform; m.vulturemiddle = s.vulturemiddle.transform;
-			m.eagle = eagle.transform; m.sturgeon = sturgeon.transform;
-			m.score = s.score; m.bestscore = s.best; m.endlevel = s.endlevel; m.tutorial = tutorial; m.unlockpop = s.unlock.transform;
-			m.opaquelayer = s.overlay; m.HUDstartgame = s.startButton; m.newcharactersound = new AudioClip("newcharacter");
-			s.manager = m;
+			s.manager = sceneManager.AddComponent<EndlessSceneManager>();
+		}
+		// The two managers name their scene objects alike; each gets the ones it has a field for.
+		System.Collections.Generic.Dictionary<string, object> fields = new System.Collections.Generic.Dictionary<string, object>
+		{
+			{ "powerupitems", powerups }, { "coins", coins }, { "coins2", coins2 }, { "dogsworth", runner },
+			{ "vulturehigh", s.vulturehigh.transform }, { "vulturelow", s.vulturelow.transform }, { "vulturemiddle", s.vulturemiddle.transform },
+			{ "eagle", eagle.transform }, { "sturgeon", sturgeon.transform }, { "WashBoat", s.boat },
+			{ "score", s.score }, { "bestscore", s.best }, { "endlevel", s.endlevel }, { "tutorial", tutorial }, { "unlockpop", s.unlock.transform },
+			{ "opaquelayer", s.overlay }, { "HUDstartgame", s.startButton }, { "newcharactersound", new AudioClip("newcharacter") },
+		};
+		for (int i = 0; i < 3; i++) { fields["hills" + (i + 1)] = hills[i]; fields["icefront" + (i + 1)] = front[i]; }
+		for (int i = 0; i < 4; i++) fields["icerear" + (i + 1)] = rear[i];
+		for (int i = 0; i < 6; i++) { fields["platform" + (i + 1)] = bergs[i]; fields["enemydog" + (i + 1)] = s.dogs[i].transform; }
+		foreach (var field in fields)
+		{
+			System.Reflection.FieldInfo f = s.manager.GetType().GetField(field.Key);
+			if (f != null) f.SetValue(s.manager, field.Value);
 		}
 		s.input = sceneManager.AddComponent<InputManagerSideScroller>();
 		s.input.player = runner;
