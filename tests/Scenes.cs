@@ -21,6 +21,26 @@ public class RunScene
 	public GameObject cannonball;
 }
 
+/// <summary>The objects of the character select scene that the tests reach for.</summary>
+public class CharSelectScene
+{
+	public Transform[] buttons = new Transform[7];
+	public TextMesh[] names = new TextMesh[7];
+	public SimpleSpriteClass[] icons = new SimpleSpriteClass[7];
+	public Transform banner, close, overlay;
+	public SimpleSpriteClass bannerIcon;
+	public TextMesh bannerText, hint;
+	public GrowAndShrink hintWindow;
+}
+
+/// <summary>The objects of the story scene that the tests reach for.</summary>
+public class StoryScene
+{
+	public Transform advance, skip, overlay, bubble;
+	public SimpleSpriteClass portrait;
+	public TextMesh text;
+}
+
 /// <summary>Builds the scenes as their scene files hold them, with blank sprites.</summary>
 public static class Scenes
 {
@@ -230,5 +250,66 @@ public static class Scenes
 		StandIn.RunUntil(() => s.startButton.collider.enabled, 120);
 		Build.Tap(s.startButton);
 		StandIn.RunFrame();
+	}
+
+	public static CharSelectScene CharSelect()
+	{
+		CharSelectScene s = new CharSelectScene();
+		Build.Camera();
+		SceneManagerCharSelect m = new GameObject("SceneManager").AddComponent<SceneManagerCharSelect>();
+		m.menublipsound = new AudioClip("menublip");
+		for (int i = 0; i < 7; i++)
+		{
+			string n = "char" + (i + 1);
+			s.buttons[i] = Build.Button(n + "button", -6f + 2f * i, 0f, 1.8f, 3f);
+			s.icons[i] = Portraits(Build.Sprite(n + "icon", -6f + 2f * i, 0.5f), 7);
+			s.names[i] = Build.Text(n + "name", -6f + 2f * i, -1f);
+			s.names[i].text = n;
+			typeof(SceneManagerCharSelect).GetField(n + "button").SetValue(m, s.buttons[i]);
+			typeof(SceneManagerCharSelect).GetField(n + "icon").SetValue(m, s.icons[i].transform);
+			typeof(SceneManagerCharSelect).GetField(n + "name").SetValue(m, s.names[i]);
+			typeof(SceneManagerCharSelect).GetField(n + "red").SetValue(m, Build.Sprite(n + "red", -6f + 2f * i, 0f));
+		}
+		m.charslide = s.banner = Build.Sprite("charslide", 0f, 30f, 8f, 2f);
+		Pop(s.banner, 1f);
+		s.bannerIcon = Portraits(Build.Sprite("charslideicon", -3f, 30f), 7);
+		m.charslideicon = s.bannerIcon.transform;
+		m.charslidetext = s.bannerText = Build.Text("charslidetext", 0f, 30f);
+
+		Transform howtoget = Build.Sprite("HowToGet", 0f, 20f, 8f, 4f);
+		HowToGetScript script = howtoget.gameObject.AddComponent<HowToGetScript>();
+		Transform window = Build.Sprite("howtogetwindow", 0f, 0f, 8f, 4f);
+		window.parent = howtoget;
+		window.localScale = new Vector3(0.1f, 0.1f, 1f);
+		s.hintWindow = Pop(window, 1f);
+		window.gameObject.SetActive(false);
+		script.HUDdialogwindowcontainer = window.gameObject;
+		script.HUDdialogtext = s.hint = Build.Text("howtogettext", 0f, 0f);
+		s.hint.transform.parent = window;
+		s.close = Build.Button("CloseHowToGet", 3f, 1.5f, 1f, 1f);
+		s.close.parent = howtoget;
+		m.HowToGet = howtoget;
+		m.CloseHowToGet = s.close;
+		m.opaquelayer = s.overlay = Overlay();
+		return s;
+	}
+
+	public static StoryScene Story()
+	{
+		StoryScene s = new StoryScene();
+		Build.Camera();
+		SceneManagerStory m = new GameObject("SceneManager").AddComponent<SceneManagerStory>();
+		m.menublipsound = new AudioClip("menublip");
+		m.advancebutton = s.advance = Build.Button("advancebutton", 5f, -4f);
+		m.skipbutton = s.skip = Build.Button("skipbutton", -5f, -4f);
+		s.portrait = Portraits(Build.Sprite("storysprite", -5f, 2f), 14);
+		m.storysprite = s.portrait.transform;
+		m.storytext = s.text = Build.Text("storytext", 2f, 2f);
+		m.speechbubble = s.bubble = Build.Sprite("speechbubble", 2f, 2f, 8f, 4f);
+		s.bubble.renderer.enabled = false;
+		m.talkcontainer = Build.Sprite("talkcontainer", 2f, 2f, 8f, 4f);
+		Pop(m.talkcontainer, 1f);
+		m.opaquelayer = s.overlay = Overlay();
+		return s;
 	}
 }
