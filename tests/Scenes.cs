@@ -53,6 +53,14 @@ public static class Scenes
 		return grow;
 	}
 
+	/// <summary>A HUD button: they rest at scale 5, so the world size is five times the sprite's.</summary>
+	public static Transform HudButton(string name, float x, float y, float width, float height)
+	{
+		Transform t = Build.Button(name, x, y, width / 5f, height / 5f);
+		t.localScale = new Vector3(5f, 5f, 5f);
+		return t;
+	}
+
 	public static Transform Ice(string name, float x, float y, float width)
 	{
 		return Build.Body(name, x, y, width, 2f);
@@ -133,6 +141,55 @@ public static class Scenes
 		return Build.Sprite("opaquelayer", 0f, 0f, 40f, 20f);
 	}
 
+	/// <summary>The runner with everything PlayerController names, on the ice at x -5.</summary>
+	public static PlayerController Runner()
+	{
+		Transform runner = Build.Body("dogsworth", -5f, -2f, 1f, 1f);
+		runner.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(0.6f, 0.8f);
+		runner.gameObject.AddComponent<Animator>();
+		PlayerController player = runner.gameObject.AddComponent<PlayerController>();
+		player.TapToJump = Build.Sprite("taptojump", 0f, 2f, 3f, 1f);
+		Pop(player.TapToJump, 1f);
+		player.powerupcontainer = Build.Sprite("powerupcontainer", 0f, 3f, 3f, 1f);
+		Pop(player.powerupcontainer, 1f);
+		player.poweruptext = Build.Text("poweruptext", 0f, 3f);
+		player.iceshadow = Build.Sprite("iceshadow", -5f, -2.6f, 1f, 0.2f);
+		foreach (string clip in new[] { "jumpsound", "eagledropsound", "deadinwatersound", "eaglesound", "sturgeonsound", "enemyhitsound", "jumpinboatsound" })
+			typeof(PlayerController).GetField(clip).SetValue(player, new AudioClip(clip));
+		return player;
+	}
+
+	/// <summary>
+	/// A still, tagged berg under the runner that no manager scrolls, so the runner never meets a
+	/// gap: for tests of what happens while the run goes on.
+	/// </summary>
+	public static void Floor()
+	{
+		Transform floor = Build.Sprite("floor", -5f, -4f, 4f, 2f);
+		floor.gameObject.tag = "iceberg";
+		floor.gameObject.AddComponent<Animator>();
+		floor.gameObject.AddComponent<IcebergScript>().dalmation = Build.Sprite("floorboat", -5f, -4f);
+	}
+
+	/// <summary>The boat of a story level, with its talk bubble, ahead of the runner.</summary>
+	public static WashingtonBoat Boat(PlayerController player)
+	{
+		Transform t = Build.Sprite("WashBoat", 3.4f, 0.5f, 4f, 2f);
+		t.gameObject.AddComponent<Animator>();
+		HUDtalk talk = t.gameObject.AddComponent<HUDtalk>();
+		Transform bubble = Build.Sprite("talkbubble", 3.4f, 3f, 4f, 2f);
+		Pop(bubble, 1f);
+		bubble.gameObject.SetActive(false);
+		talk.HUDdialogwindowcontainer = bubble.gameObject;
+		talk.HUDdialogtext = Build.Text("talktext", 3.4f, 3f);
+		WashingtonBoat boat = t.gameObject.AddComponent<WashingtonBoat>();
+		boat.player = player.transform;
+		boat.talkbubble = bubble;
+		boat.talktext = Build.Text("boattext", 3.4f, 3f);
+		boat.levelendsound = new AudioClip("levelend");
+		return boat;
+	}
+
 	/// <summary>The endless scene, or with race the race scene, as its scene file holds it.</summary>
 	public static RunScene Run(bool race)
 	{
@@ -161,18 +218,9 @@ public static class Scenes
 		for (int i = 0; i < 25; i++) { s.coins[i] = Item("coin" + i, itembounce.itemtype.coin, 10f + 1.5f * i); coins[i] = s.coins[i].transform; }
 		for (int i = 0; i < 25; i++) coins2[i] = Item("coinb" + i, itembounce.itemtype.coin, 50f + 1.5f * i).transform;
 
-		Transform runner = Build.Body("dogsworth", -5f, -2f, 1f, 1f);
-		runner.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(0.6f, 0.8f);
-		s.playerAnimator = runner.gameObject.AddComponent<Animator>();
-		s.player = runner.gameObject.AddComponent<PlayerController>();
-		s.player.TapToJump = Build.Sprite("taptojump", 0f, 2f, 3f, 1f);
-		Pop(s.player.TapToJump, 1f);
-		s.player.powerupcontainer = Build.Sprite("powerupcontainer", 0f, 3f, 3f, 1f);
-		Pop(s.player.powerupcontainer, 1f);
-		s.player.poweruptext = Build.Text("poweruptext", 0f, 3f);
-		s.player.iceshadow = Build.Sprite("iceshadow", -5f, -2.6f, 1f, 0.2f);
-		foreach (string clip in new[] { "jumpsound", "eagledropsound", "deadinwatersound", "eaglesound", "sturgeonsound", "enemyhitsound", "jumpinboatsound" })
-			typeof(PlayerController).GetField(clip).SetValue(s.player, new AudioClip(clip));
+		s.player = Runner();
+		s.playerAnimator = s.player.GetComponent<Animator>();
+		Transform runner = s.player.transform;
 
 		GameObject eagle = Flyer("eagle", -16.5f, 3.5f);
 		s.eagle = eagle.AddComponent<EagleScript>();
@@ -192,17 +240,17 @@ public static class Scenes
 		drop.movingDownEndPos = new Vector2(0f, 0f);
 		s.score = Build.Text("score", 0f, 1f);
 		s.best = Build.Text("bestscore", 0f, 0f);
-		s.replay = Build.Button("HUDreplay", -3f, -2f);
-		s.mainmenu = Build.Button("HUDmainmenu", 0f, -2f);
-		s.switchButton = Build.Button("HUDswitch", 3f, -2f);
-		s.rate = Build.Button("HUDrate", -3f, -3f);
-		s.quit = Build.Button("HUDquit", 3f, -3f);
+		s.replay = HudButton("HUDreplay", -3f, -2f, 2f, 1f);
+		s.mainmenu = HudButton("HUDmainmenu", 0f, -2f, 2f, 1f);
+		s.switchButton = HudButton("HUDswitch", 3f, -2f, 2f, 1f);
+		s.rate = HudButton("HUDrate", -3f, -3f, 2f, 1f);
+		s.quit = HudButton("HUDquit", 3f, -3f, 2f, 1f);
 		foreach (Transform t in new[] { s.score.transform, s.best.transform, s.replay, s.mainmenu, s.switchButton, s.rate, s.quit }) t.parent = s.endlevel;
 		Transform tutorial = Build.Sprite("tutorial", 0f, -3f, 6f, 2f);
 		tutorial.gameObject.AddComponent<MoveAndBounce>().movingUpEndPos = new Vector2(0f, 2f);
 		s.unlock = Unlock();
 		s.overlay = Overlay();
-		s.startButton = Build.Button("HUDstartgame", 0f, 0f, 4f, 2f);
+		s.startButton = HudButton("HUDstartgame", 0f, 0f, 4f, 2f);
 		s.startButton.collider.enabled = false;
 
 		GameObject sceneManager = new GameObject("SceneManager");
