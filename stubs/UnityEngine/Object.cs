@@ -164,6 +164,8 @@ namespace UnityEngine
 				MonoBehaviour mb = this as MonoBehaviour;
 				bool wasLive = mb != null && StandIn.IsLive(mb);
 				isEnabled = value;
+				// A disabled box stops touching at once, so enabling it again over another enters anew.
+				if (!value && this is Collider2D box) StandIn.Untouch(box);
 				if (mb == null) return;
 				if (wasLive && !StandIn.IsLive(mb)) StandIn.Send(mb, "OnDisable");
 				if (!wasLive && StandIn.IsLive(mb)) StandIn.Send(mb, "OnEnable");
