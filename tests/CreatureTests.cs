@@ -85,8 +85,8 @@ public class CreatureTests : Fresh
 		Assert.Equal("soar", player.GetComponent<Animator>().playingState);
 	}
 
-	[Fact]
-	public void TheSturgeonCatchesAFallingRunnerCarriesItAndRises()
+	/// <summary>The runner falls with no ice under it, onto the sturgeon sent out beneath it.</summary>
+	SturgeonScript Caught()
 	{
 		Playing(false);
 		GameObject fish = Scenes.Flyer("sturgeon", -5.2f, -3f);
@@ -95,6 +95,14 @@ public class CreatureTests : Fresh
 		StandIn.RunFrame();
 		sturgeon.SendOutSturgeon();
 		Assert.True(StandIn.RunUntil(() => Globals.arcadescore > 0f, 30));
+		return sturgeon;
+	}
+
+	[Fact]
+	public void TheSturgeonCatchesAFallingRunnerCarriesItAndRises()
+	{
+		SturgeonScript sturgeon = Caught();
+		GameObject fish = sturgeon.gameObject;
 		Assert.Equal("sit", player.GetComponent<Animator>().playingState);
 		Assert.Equal(-2.7f, player.transform.localPosition.y);
 		Assert.Equal(250f, Globals.arcadescore);
@@ -115,13 +123,8 @@ public class CreatureTests : Fresh
 	[Fact]
 	public void AJumpLeavesTheSturgeonWhichSwimsOn()
 	{
-		Playing(false);
-		GameObject fish = Scenes.Flyer("sturgeon", -5.2f, -3f);
-		SturgeonScript sturgeon = fish.AddComponent<SturgeonScript>();
-		player.Sturgeon = fish;
-		StandIn.RunFrame();
-		sturgeon.SendOutSturgeon();
-		Assert.True(StandIn.RunUntil(() => Globals.arcadescore > 0f, 30));
+		SturgeonScript sturgeon = Caught();
+		GameObject fish = sturgeon.gameObject;
 		StandIn.RunFrames(10);
 		Assert.Equal(0f, fish.rigidbody2D.velocity.x);
 		player.Jump();
