@@ -46,6 +46,12 @@ public class RunTests : Fresh
 		StandIn.RunFrames(30);
 		// The start frame itself only sets the speed.
 		Assert.Equal(30 / 60f * 16f * 0.1f, Globals.distanceran, 3);
+		// Each layer scrolls at its share of the speed.
+		MonoBehaviour m = s.manager;
+		string[] layers = { "icefront1", "platform1", "icerear1", "hills1" };
+		float[] shares = { 0.6f, 0.5f, 0.4f, 0.1f };
+		for (int i = 0; i < 4; i++)
+			Assert.Equal(-16f * shares[i], ((Transform)m.GetType().GetField(layers[i]).GetValue(m)).rigidbody2D.velocity.x, 3);
 
 		// The first gap comes under the runner: it falls into the water and the run winds down.
 		Assert.True(StandIn.RunUntil(() => Globals.GameState == Globals.gamestate.deadslowing, 120));
@@ -214,6 +220,9 @@ public class RunTests : Fresh
 		Assert.InRange(gap, 3f, 4.05f);
 		Assert.False(s.dogs[0].renderer.enabled);
 		Assert.Equal(Globals.enemydogtype.none, s.dogs[0].type);
+		// Coins off screen past -17 go 1.5 behind the coin before them.
+		Assert.True(StandIn.RunUntil(() => s.coins[0].transform.localPosition.x > s.coins[24].transform.localPosition.x, 200));
+		Assert.Equal(s.coins[24].transform.localPosition.x + 1.5f, s.coins[0].transform.localPosition.x, 1);
 	}
 
 	[Fact]

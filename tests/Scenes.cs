@@ -215,8 +215,11 @@ public static class Scenes
 		}
 		Transform[] powerups = new Transform[10], coins = new Transform[25], coins2 = new Transform[25];
 		for (int i = 0; i < 10; i++) { s.powerups[i] = Item("powerup" + i, itembounce.itemtype.speed, -20f); powerups[i] = s.powerups[i].transform; }
+		// Coins keep moving while inactive, so the rows scroll on and come round again.
 		for (int i = 0; i < 25; i++) { s.coins[i] = Item("coin" + i, itembounce.itemtype.coin, 10f + 1.5f * i); coins[i] = s.coins[i].transform; }
 		for (int i = 0; i < 25; i++) coins2[i] = Item("coinb" + i, itembounce.itemtype.coin, 50f + 1.5f * i).transform;
+		foreach (Transform coin in coins) coin.GetComponent<itembounce>().moveWhenInactive = true;
+		foreach (Transform coin in coins2) coin.GetComponent<itembounce>().moveWhenInactive = true;
 
 		s.player = Runner();
 		s.playerAnimator = s.player.GetComponent<Animator>();
