@@ -26,7 +26,6 @@ namespace UnityEngine
 		public float z;
 
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3(float x, float y) : this(x, y, 0f) { }
 
 		public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
 
@@ -81,7 +80,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public Vector3 point;
 
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}

@@ -61,7 +61,6 @@ namespace UnityEngine
 				if (c.z + System.Math.Abs(half.z) < ray.origin.z || along > distance || along >= best) continue;
 				best = along;
 				hit.collider = box;
-				hit.point = new Vector3(ray.origin.x, ray.origin.y, ray.origin.z + along);
 			}
 			return hit.collider != null;
 		}
