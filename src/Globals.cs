@@ -39,7 +39,7 @@ public class Globals
 //**********************************
 	public enum gamemode
 	{
-		endless, race, arcade, storybook
+		endless, race, arcade
 	};
 	public static gamemode GameMode = gamemode.endless;
 	

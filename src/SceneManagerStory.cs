@@ -109,7 +109,7 @@ void InitStory() {
 
 	// Each branch adds sprites and texts in the same order; the counts must match, or StartStory
 	// and advancebuttonClick index past the end.
-	if (Globals.GameMode == Globals.gamemode.storybook) {
+	if (Globals.GameMode == Globals.gamemode.endless) {
 	storysprites.Add(INDEX_washington);
 	storysprites.Add(INDEX_washington);
 	storysprites.Add(INDEX_squishpeople);

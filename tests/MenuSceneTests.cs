@@ -129,6 +129,32 @@ public class MenuSceneTests : Fresh
 	}
 
 	[Fact]
+	public void EndlessModeTellsTheDelawareStoryWithTheChosenCharacterThenLoadsTheRun()
+	{
+		Globals.GameMode = Globals.gamemode.endless;
+		Globals.GameLevelToLoad = "endlessscene";
+		Globals.charactername = "Waffles";
+		Globals.characternum = 1;
+		StoryScene s = Scenes.Story();
+		StandIn.RunFrames(64);
+		Assert.True(StandIn.RunUntil(() => s.text.text.Length > 0, 10));
+		Assert.StartsWith(s.text.text, Globals.stringWithBreaks("Fellow Patriots, tonight we cross the Delaware...", 20));
+		string[] shown = new string[6];
+		for (int line = 0; line < 6; line++)
+		{
+			Build.Tap(s.advance);
+			shown[line] = s.text.text;
+			StandIn.RunFrames(2);
+			Build.Tap(s.advance);
+			StandIn.RunFrames(2);
+		}
+		Assert.Equal(Globals.stringWithBreaks("Waffles, fetch my wig!", 20), shown[4]);
+		Assert.False(s.advance.collider.enabled);
+		Assert.True(StandIn.RunUntil(() => Application.loadedLevelName == "loadingscene", 70));
+		Assert.Equal("endlessscene", Globals.LevelToLoad);
+	}
+
+	[Fact]
 	public void SkipFadesOutAtOnceAndLaterCharactersSpeakWithTheirOwnPortrait()
 	{
 		StoryScene s = Story(4, 2);
