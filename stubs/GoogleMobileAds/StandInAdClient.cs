@@ -1,5 +1,5 @@
-// Ad service stand-in, not the ad service: a plain client that fetches nothing and serves a blank
-// placeholder. It keeps whether its ad was created, loaded and is shown, for hosts and tests.
+// Ad service stand-in, not the ad service: a plain client that fetches and shows nothing. It keeps
+// whether its ad was created, loaded and is shown, for hosts and tests.
 using GoogleMobileAds.Api;
 
 namespace GoogleMobileAds.Common
@@ -14,8 +14,6 @@ namespace GoogleMobileAds.Common
 		public bool created;
 		public bool loaded;
 		public bool shown;
-		/// <summary>The blank placeholder served in place of an ad.</summary>
-		public readonly string placeholder = string.Empty;
 
 		internal StandInAdClient(IAdListener listener) { this.listener = listener; }
 

@@ -81,7 +81,6 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 5f;
 		public int pixelWidth { get; set; } = 1280;
 		public int pixelHeight { get; set; } = 720;
