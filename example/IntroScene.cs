@@ -10,7 +10,17 @@ public class IntroScene
 	public Transform[] platforms = new Transform[3];
 	public Transform[] letters = new Transform[15];
 
-	static Transform Thing(string name, float x, float y, float width, float height)
+	/// <summary>The main camera, 10 units in front of the scene.</summary>
+	public static Camera MainCamera()
+	{
+		GameObject go = new GameObject("Main Camera");
+		go.tag = "MainCamera";
+		go.transform.localPosition = new Vector3(0f, 0f, -10f);
+		return go.AddComponent<Camera>();
+	}
+
+	/// <summary>A blank sprite of the given size in world units.</summary>
+	public static Transform Thing(string name, float x, float y, float width, float height)
 	{
 		GameObject go = new GameObject(name);
 		go.transform.localPosition = new Vector3(x, y, 0f);
@@ -18,7 +28,8 @@ public class IntroScene
 		return go.transform;
 	}
 
-	static Transform Mover(string name, float x, float y, float width, float height)
+	/// <summary>A blank sprite that physics moves.</summary>
+	public static Transform Mover(string name, float x, float y, float width, float height)
 	{
 		Transform t = Thing(name, x, y, width, height);
 		t.gameObject.AddComponent<Rigidbody2D>();
@@ -40,10 +51,7 @@ public class IntroScene
 	public static IntroScene Build()
 	{
 		IntroScene s = new IntroScene();
-		GameObject cam = new GameObject("Main Camera");
-		cam.tag = "MainCamera";
-		cam.transform.localPosition = new Vector3(0f, 0f, -10f);
-		cam.AddComponent<Camera>();
+		MainCamera();
 
 		IntroSceneManager m = new GameObject("IntroSceneManager").AddComponent<IntroSceneManager>();
 		s.manager = m;

@@ -1,33 +1,25 @@
 using UnityEngine;
 
 /// <summary>
-/// Builds objects the way a scene file holds them: blank sprites with sizes, text with a mesh
-/// renderer, buttons with box colliders, and the main camera.
+/// Builds objects the way a scene file holds them: blank sprites with sizes and the main camera
+/// as the example's title scene builds them, text with a mesh renderer, buttons with box colliders.
 /// </summary>
 public static class Build
 {
 	public static Camera Camera()
 	{
-		GameObject go = new GameObject("Main Camera");
-		go.tag = "MainCamera";
-		go.transform.localPosition = new Vector3(0f, 0f, -10f);
-		return go.AddComponent<Camera>();
+		return IntroScene.MainCamera();
 	}
 
 	public static Transform Sprite(string name, float x, float y, float width = 1f, float height = 1f)
 	{
-		GameObject go = new GameObject(name);
-		go.transform.localPosition = new Vector3(x, y, 0f);
-		go.AddComponent<SpriteRenderer>().sprite = new Sprite(width, height);
-		return go.transform;
+		return IntroScene.Thing(name, x, y, width, height);
 	}
 
 	/// <summary>A sprite that physics moves.</summary>
 	public static Transform Body(string name, float x, float y, float width = 1f, float height = 1f)
 	{
-		Transform t = Sprite(name, x, y, width, height);
-		t.gameObject.AddComponent<Rigidbody2D>();
-		return t;
+		return IntroScene.Mover(name, x, y, width, height);
 	}
 
 	public static TextMesh Text(string name, float x, float y)
