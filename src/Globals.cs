@@ -152,6 +152,7 @@ public class Globals
 		scrollspeed = new Vector2(0.0f, 0.0f);								//scrolling speed
 		scrolldirection = new Vector2(-1f, 0f);
 		vulturehighunlocked = false;										// other skins unlocked
+		vulturemiddleunlocked = false;
 		vulturelowunlocked = false;
 		dalamationsunlocked = false;
 		distanceran = 0.0f;													//distance ran

@@ -22,8 +22,8 @@ public class HUDMoveScript : MonoBehaviour {
 	
 	public Vector2 movingUpVelocity = new Vector2(0.0f, 10.0f);
 	public Vector2 movingDownVelocity = new Vector2(0.0f, -10.0f);
-	public Vector2 movingLeftVelocity = new Vector2(10.0f, 0.0f);
-	public Vector2 movingRightVelocity = new Vector2(-10.0f, 0.0f);
+	public Vector2 movingLeftVelocity = new Vector2(-10.0f, 0.0f);
+	public Vector2 movingRightVelocity = new Vector2(10.0f, 0.0f);
 	
 	private Vector3 startpos = new Vector3(0.0f, 0.0f, 0.0f);
 	
@@ -94,7 +94,7 @@ public class HUDMoveScript : MonoBehaviour {
 			}
 		}
 		else if (movingLeft) {
-			float x = transform.position.x + movingLeftVelocity.x * Time.deltaTime;
+			float x = transform.localPosition.x + movingLeftVelocity.x * Time.deltaTime;
 			x = Mathf.Max(movingLeftEndPos.x, x);
 			
 			Vector3 newpos = new Vector3(x, transform.localPosition.y, transform.localPosition.z);
@@ -104,7 +104,7 @@ public class HUDMoveScript : MonoBehaviour {
 			}
 		}
 		else if (movingRight) {
-			float x = transform.position.x + movingRightVelocity.x * Time.deltaTime;
+			float x = transform.localPosition.x + movingRightVelocity.x * Time.deltaTime;
 			x = Mathf.Min(movingRightEndPos.x, x);
 			
 			Vector3 newpos = new Vector3(x, transform.localPosition.y, transform.localPosition.z);

@@ -336,8 +336,8 @@ public class IntroSceneManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Release acts on whatever was last pressed, even if released elsewhere; thingdown is not
-	/// cleared, so a later release elsewhere repeats the last press.
+	/// Release acts on whatever was last pressed, even if released elsewhere; thingdown is then
+	/// cleared, so a later release with no new press does nothing.
 	/// </summary>
 	void	ButtonOrTouchUp() {
 	
@@ -365,6 +365,7 @@ public class IntroSceneManager : MonoBehaviour {
 		racebutton.localScale = new Vector3(0.2f, 0.2f, 0.2f);
 		storybutton.localScale = new Vector3(0.2f, 0.2f, 0.2f);
 		title.localScale = new Vector3(0.10f, 0.10f, 0.10f);
+		thingdown = null;
 
 	}
 	

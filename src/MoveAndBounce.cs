@@ -22,8 +22,8 @@ public class MoveAndBounce : MonoBehaviour {
 	
 	public Vector2 movingUpVelocity = new Vector2(0.0f, 10.0f);
 	public Vector2 movingDownVelocity = new Vector2(0.0f, -10.0f);
-	public Vector2 movingLeftVelocity = new Vector2(10.0f, 0.0f);
-	public Vector2 movingRightVelocity = new Vector2(-10.0f, 0.0f);
+	public Vector2 movingLeftVelocity = new Vector2(-10.0f, 0.0f);
+	public Vector2 movingRightVelocity = new Vector2(10.0f, 0.0f);
 	
 	public float bounceAmount = 2.0f;
 	

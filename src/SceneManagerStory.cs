@@ -575,8 +575,8 @@ if (state != scenestate.waiting && state != scenestate.talking) return;
 		skipbuttonClick();
 	}
 	
-		// thingdown is not cleared here, so a later release with no new press can click the same
-		// button again.
+		// thingdown is cleared here, so a later release with no new press clicks nothing.
+		thingdown = null;
 		ResetButtons();
 }
 

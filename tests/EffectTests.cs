@@ -153,6 +153,26 @@ public class EffectTests : Fresh
 		Assert.True(StandIn.RunUntil(() => ease.doneMoving, 600));
 		Assert.Equal(4f, title.position.x);
 		Assert.False(title.renderer.enabled);
+
+		// With their default velocities a panel under an offset parent slides left and right in its
+		// parent's space, and a letter moves left, each to its end.
+		panel.parent = Build.Sprite("hud", 10f, 0f);
+		panel.localPosition = new Vector3(0f, 0f, 0f);
+		slide.useOffsets = false;
+		slide.movingLeftEndPos = new Vector2(-3f, 0f);
+		slide.movingRightEndPos = new Vector2(2f, 0f);
+		slide.MoveLeft();
+		Assert.True(StandIn.RunUntil(() => !slide.IsMoving(), 60));
+		Assert.Equal(-3f, panel.localPosition.x);
+		slide.MoveRight();
+		StandIn.RunFrames(6);
+		Assert.Equal(-2f, panel.localPosition.x, 3);
+		Assert.True(StandIn.RunUntil(() => !slide.IsMoving(), 60));
+		Assert.Equal(2f, panel.localPosition.x);
+		bounce.movingLeftEndPos = new Vector2(-1f, 0f);
+		bounce.MoveLeft();
+		StandIn.RunFrames(10);
+		Assert.Equal(-1f, letter.position.x);
 	}
 
 	[Fact]

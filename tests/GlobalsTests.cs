@@ -41,6 +41,7 @@ public class GlobalsTests : Fresh
 		Globals.distanceranbest = 80f;
 		Globals.character2unlocked = true;
 		Globals.arcadelevel = 9;
+		Globals.vulturemiddleunlocked = true;
 		Globals.ResetGlobals();
 		Assert.Equal(Globals.gamestate.prestart, Globals.GameState);
 		Assert.Equal(0f, Globals.scrollspeed.x);
@@ -48,6 +49,7 @@ public class GlobalsTests : Fresh
 		Assert.Equal(0, Globals.coinscollected);
 		Assert.Equal(16f, Globals.minspeed);
 		Assert.False(Globals.snowing || Globals.invincible);
+		Assert.False(Globals.vulturemiddleunlocked);
 		Assert.Equal(5f, Globals.invincibletimer);
 		Assert.Equal(80f, Globals.distanceranbest);
 		Assert.True(Globals.character2unlocked);

@@ -131,6 +131,11 @@ public class TitleTests : Fresh
 		Gesture.Mouse1Up(Build.ScreenPoint(scene.title));
 		Assert.Equal("http://www.pelvinex.com", StandIn.openedURL);
 		Assert.Equal(0.1f, scene.title.localScale.x);
+		// A later release with no press on the title opens nothing.
+		StandIn.openedURL = null;
+		Gesture.Mouse1Down(new Vector2(5f, 5f));
+		Gesture.Mouse1Up(new Vector2(5f, 5f));
+		Assert.Null(StandIn.openedURL);
 		StandIn.RunFrames(120);
 		Assert.Equal("introscene", Application.loadedLevelName);
 	}
