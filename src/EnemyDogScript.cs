@@ -301,9 +301,8 @@ public class EnemyDogScript : MonoBehaviour {
 
 				    isGrounded = true;
                     movement.y = 0.0f;
-                    // Bulldog lands on its own standing pose as well, yet only the two jump
-                    // variants reset their animation on landing.
-                    if(type == Globals.enemydogtype.bulldoghighjump){
+                    // Each bulldog lands back on its own standing pose.
+                    if(type == Globals.enemydogtype.bulldoghighjump || type == Globals.enemydogtype.bulldog){
                         animator.Play("bulldogb", 0, 0.0f);
                     }
                     if(type == Globals.enemydogtype.bulldoglowjump){

@@ -1085,7 +1085,7 @@ public class PlayerController : MonoBehaviour {
 		
 		if(Globals.audioOn == true)
 		{
-			AudioSource.PlayClipAtPoint(eaglesound,transform.position);
+			AudioSource.PlayClipAtPoint(sturgeonsound,transform.position);
 		}
 		
 		Globals.arcadescore += 250f;

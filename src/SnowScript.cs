@@ -19,6 +19,7 @@ public class SnowScript : MonoBehaviour {
 		// not freeze mid-air.
 		if(Globals.snowing == true || falling == true)
 		{
+		if(Globals.snowing == true) falling = true;
 		Vector3 newposition = transform.localPosition;
 		
 		
