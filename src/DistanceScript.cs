@@ -3,7 +3,7 @@ using UnityEngine;
 public class DistanceScript : MonoBehaviour {
 	public TextMesh distance;
 	
-	private float distancer;
+	private float distanceshown;
 
 	void Start () {
 		distance.text = "DISTANCE" + "\n" + "0" + " m";
@@ -11,8 +11,8 @@ public class DistanceScript : MonoBehaviour {
 	
 	void Update () {
 		// Exact float comparison; any change in distance redraws the text with one decimal place.
-		if(Globals.distanceran != distancer){
-			distancer = Globals.distanceran;
+		if(Globals.distanceran != distanceshown){
+			distanceshown = Globals.distanceran;
 			distance.text = "DISTANCE" + "\n" + Globals.distanceran.ToString("0.0") + "m";
 		}
 	}

@@ -356,8 +356,8 @@ public class EndlessSceneManager : MonoBehaviour {
 		else if(Globals.GameState == Globals.gamestate.deadslowing){
 			// Drops 0.25 a frame and is clamped at 0, so the exact ==0 test below is reached.
 			// Example: from 20 it takes 80 frames.
-			float minspeed = Mathf.Max(0f,Globals.scrollspeed.x+-0.25f);
-			Globals.scrollspeed = new Vector2(minspeed,Globals.scrollspeed.y);
+			float newspeed = Mathf.Max(0f,Globals.scrollspeed.x-0.25f);
+			Globals.scrollspeed = new Vector2(newspeed,Globals.scrollspeed.y);
 
 			//show the end game stuff and buttons
 			if(Globals.scrollspeed.x==0){
@@ -680,8 +680,8 @@ public class EndlessSceneManager : MonoBehaviour {
 		int percentagedob = 101;
 		int percentdobrun = 101;
 		int percentbullbighigh = 101;
-		int bully=101;
-		int bullylow = 101;
+		int percentbullcannon=101;
+		int percentbullbiglow = 101;
 		
 		// The distance bands are cumulative, so later blocks overwrite earlier ones and must stay
 		// in ascending order.
@@ -717,7 +717,7 @@ public class EndlessSceneManager : MonoBehaviour {
 			percentagedob = 40;
 			percentdobrun = 50;
 			percentbullbighigh = 60;
-			bully = 70;
+			percentbullcannon = 70;
 		}
 
 		if(Globals.distanceran>180){
@@ -726,7 +726,7 @@ public class EndlessSceneManager : MonoBehaviour {
 			percentagedob = 45;
 			percentdobrun = 60;
 			percentbullbighigh = 75;
-			bully = 90;
+			percentbullcannon = 90;
 		}
 
 
@@ -738,8 +738,8 @@ public class EndlessSceneManager : MonoBehaviour {
 		else if(rand<percentagedob){retVal = Globals.enemydogtype.doberman;}//dobermans
 		else if(rand<percentdobrun){retVal = Globals.enemydogtype.runningdoberman;}//runningdoberman
 		else if(rand<percentbullbighigh){retVal = Globals.enemydogtype.bulldoghighjump;}//bulldog big high jump
-		else if(rand<bully){retVal = Globals.enemydogtype.cannondog;}//bulldog cannon
-		else if(rand<bullylow){retVal = Globals.enemydogtype.bulldoglowjump;}//bulldog big low jump
+		else if(rand<percentbullcannon){retVal = Globals.enemydogtype.cannondog;}//bulldog cannon
+		else if(rand<percentbullbiglow){retVal = Globals.enemydogtype.bulldoglowjump;}//bulldog big low jump
 		
 		//no dogs between 200 and 315m
 		if(Globals.distanceran>200 && Globals.distanceran<315){

@@ -80,7 +80,7 @@ public class HowToGetScript : MonoBehaviour {
 	/// <summary>
 	/// Moves the window to y 20 and resets its scale so the next grow effect starts small.
 	/// </summary>
-	public void HideHowToGetWindoww(){
+	public void HideHowToGetWindow(){
 		transform.localPosition = new Vector3(transform.localPosition.x, 20f, transform.localPosition.z);
 		HUDdialogwindowcontainer.SetActive(false);
 		HUDdialogwindowcontainer.transform.localScale = new Vector3(0.1f,0.1f,1f);

@@ -39,10 +39,10 @@ public class IntroPlayerController : MonoBehaviour {
 			movementVector.y += gravity * Time.deltaTime; // we speed up from gravity, gravity pulls us down
 			// Predicts next step's height so landing snaps to bottomClamp instead of sinking below
 			// it for a frame.
-			float nex = (movementVector.y * Time.deltaTime) + transform.localPosition.y;
+			float nexty = (movementVector.y * Time.deltaTime) + transform.localPosition.y;
 
 			// we're not grounded, we're falling
-			if(transform.localPosition.y < bottomClamp || nex < bottomClamp) {
+			if(transform.localPosition.y < bottomClamp || nexty < bottomClamp) {
 				transform.localPosition = new Vector3(transform.localPosition.x, bottomClamp, transform.localPosition.z);
 				isGrounded = true; // this will stop the falling motion
 				animator.Play("run", 0, 0.0f);

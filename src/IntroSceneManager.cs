@@ -221,15 +221,15 @@ public class IntroSceneManager : MonoBehaviour {
 	void	OnTouchDown(Vector2 touch) {
 		
 		//instanciating within the scope of a function was a thing...not sure why
-		Ray	ray2;
-		RaycastHit	hit2;
+		Ray	ray;
+		RaycastHit	hit;
 	
 		//drop the ray to where we felt the touch
-		ray2 = Camera.main.ScreenPointToRay(touch);
+		ray = Camera.main.ScreenPointToRay(touch);
 	
 		//shoot the ray out infinitely and see what happens
-		if (Physics.Raycast(ray2, out hit2, Mathf.Infinity)) {
-			checkCollisions(hit2.collider.transform);
+		if (Physics.Raycast(ray, out hit, Mathf.Infinity)) {
+			checkCollisions(hit.collider.transform);
 		}	
 	
 	}
@@ -237,13 +237,13 @@ public class IntroSceneManager : MonoBehaviour {
 	void	onMouse1Down(Vector2 mousepos) { // Mac OS X wizardry to capture mouse click via Touchscript implementation.
 
 		//instanciating within the scope of a function was a thing...not sure why
-		Ray	ray3;
-		RaycastHit	hit3;
+		Ray	ray;
+		RaycastHit	hit;
 	
-		ray3 = Camera.main.ScreenPointToRay(mousepos);
+		ray = Camera.main.ScreenPointToRay(mousepos);
 	
-		if (Physics.Raycast(ray3, out hit3, Mathf.Infinity)) {
-			checkCollisions(hit3.collider.transform);
+		if (Physics.Raycast(ray, out hit, Mathf.Infinity)) {
+			checkCollisions(hit.collider.transform);
 		}		
 	
 	}

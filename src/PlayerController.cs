@@ -986,14 +986,14 @@ public class PlayerController : MonoBehaviour {
 	bool CheckIceBergCollisions()
 	{
 		
-		float halfwidthx = 0.2f;
-		float halfwidthy = 0.5f;
+		float herowidthshare = 0.2f;
+		float icebergwidthshare = 0.5f;
 		
 		foreach (GameObject gameObj in gameObjs)
 		{
 			// See if we are atop an iceberg.
-			   if(transform.localPosition.x - renderer.bounds.size.x * halfwidthx < gameObj.transform.localPosition.x + gameObj.renderer.bounds.size.x * halfwidthy &&
-			   transform.localPosition.x + renderer.bounds.size.x * halfwidthx > gameObj.transform.localPosition.x - gameObj.renderer.bounds.size.x * halfwidthy)
+			   if(transform.localPosition.x - renderer.bounds.size.x * herowidthshare < gameObj.transform.localPosition.x + gameObj.renderer.bounds.size.x * icebergwidthshare &&
+			   transform.localPosition.x + renderer.bounds.size.x * herowidthshare > gameObj.transform.localPosition.x - gameObj.renderer.bounds.size.x * icebergwidthshare)
 			
 			{
 				

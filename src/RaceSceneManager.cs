@@ -115,17 +115,17 @@ public class RaceSceneManager : MonoBehaviour
         platform2.GetComponent<IcebergScript>().SetState(0);
         enemydog2.GetComponent<EnemyDogScript>().SetDogState(Globals.enemydogtype.none);
 
-        int istate = GetIceBergState();
-        platform3.GetComponent<IcebergScript>().SetState(istate);
+        int icethree = GetIceBergState();
+        platform3.GetComponent<IcebergScript>().SetState(icethree);
         
-        int istate2 = GetIceBergState();
-        platform4.GetComponent<IcebergScript>().SetState(istate2);
+        int icefour = GetIceBergState();
+        platform4.GetComponent<IcebergScript>().SetState(icefour);
         
-        int istate3 = GetIceBergState();
-        platform5.GetComponent<IcebergScript>().SetState(istate3);
+        int icefive = GetIceBergState();
+        platform5.GetComponent<IcebergScript>().SetState(icefive);
 
-        int istate4 = GetIceBergState();
-        platform6.GetComponent<IcebergScript>().SetState(istate4);
+        int icesix = GetIceBergState();
+        platform6.GetComponent<IcebergScript>().SetState(icesix);
 
         // Positioning is chained, so each floe must be placed after the one it follows. Widths
         // come from states that are already set.
@@ -142,7 +142,7 @@ public class RaceSceneManager : MonoBehaviour
 
         // State 0 floes hold a dog between two side slots. Other states get no dog and one centre
         // slot.
-        if (istate == 0)
+        if (icethree == 0)
         {
             enemydog3.GetComponent<EnemyDogScript>().SetDogState(PickDogState());
             PickPowerUp(new Vector3(platform3.transform.localPosition.x - 4f, platform3.transform.localPosition.y, platform3.transform.localPosition.z));
@@ -154,7 +154,7 @@ public class RaceSceneManager : MonoBehaviour
             PickPowerUp(platform3.transform.localPosition);
         }
 
-        if (istate2 == 0)
+        if (icefour == 0)
         {
             enemydog4.GetComponent<EnemyDogScript>().SetDogState(PickDogState());
             PickPowerUp(new Vector3(platform4.transform.localPosition.x - 4f, platform4.transform.localPosition.y, platform4.transform.localPosition.z));
@@ -166,7 +166,7 @@ public class RaceSceneManager : MonoBehaviour
             PickPowerUp(platform4.transform.localPosition);
         }
 
-        if (istate3 == 0)
+        if (icefive == 0)
         {
             enemydog5.GetComponent<EnemyDogScript>().SetDogState(PickDogState());
             PickPowerUp(new Vector3(platform5.transform.localPosition.x - 4f, platform5.transform.localPosition.y, platform5.transform.localPosition.z));
@@ -178,7 +178,7 @@ public class RaceSceneManager : MonoBehaviour
             PickPowerUp(platform5.transform.localPosition);
         }
 
-        if (istate4 == 0)
+        if (icesix == 0)
         {
             enemydog6.GetComponent<EnemyDogScript>().SetDogState(PickDogState());
             PickPowerUp(new Vector3(platform6.transform.localPosition.x - 4f, platform6.transform.localPosition.y, platform6.transform.localPosition.z));
@@ -227,25 +227,25 @@ public class RaceSceneManager : MonoBehaviour
         {
             //lots of dalmations make it harder
 
-            int zrange = 21;
+            int roll = 21;
 
             if (Globals.dalamationsunlocked)
             {
-                zrange = 26;
+                roll = 26;
             }
 
             // Weights out of 21: state 0 gets 11, state 1 gets 5, state 2 gets 5. Once dalmatians
             // unlock, the range becomes 26, which adds 5 chances of state 3.
-            int istate = Random.Range(0, zrange);
-            if (istate < 11)
+            int rand = Random.Range(0, roll);
+            if (rand < 11)
             {
                 icestate = 0;
             }
-            else if (istate < 16)
+            else if (rand < 16)
             {
                 icestate = 1;
             }
-            else if (istate < 21)
+            else if (rand < 21)
             {
                 icestate = 2;
             }
@@ -655,23 +655,23 @@ public class RaceSceneManager : MonoBehaviour
         {
             //lots of dalmations make it harder
 
-            int zrange = 21;
+            int roll = 21;
             
             if (Globals.dalamationsunlocked)
             {
-                zrange = 26;
+                roll = 26;
             }
 
-            int istate = Random.Range(0, zrange);
-            if (istate < 11)
+            int rand = Random.Range(0, roll);
+            if (rand < 11)
             {
                 icestate = 0;
             }
-            else if (istate < 16)
+            else if (rand < 16)
             {
                 icestate = 1;
             }
-            else if (istate < 21)
+            else if (rand < 21)
             {
                 icestate = 2;
             }

@@ -232,8 +232,8 @@ public class SceneManagerCharSelect : MonoBehaviour
     /// </summary>
     void onMouse1Down2D(Vector2 mousepos)
     {
-        Vector3 mousePos = Camera.main.ScreenToWorldPoint(mousepos);
-        Vector2 touchPosWorld2D = new Vector2(mousePos.x, mousePos.y);
+        Vector3 worldpos = Camera.main.ScreenToWorldPoint(mousepos);
+        Vector2 touchPosWorld2D = new Vector2(worldpos.x, worldpos.y);
 
         Collider2D hitCollider = Physics2D.OverlapPoint(touchPosWorld2D);
         if (hitCollider != null)
@@ -443,7 +443,7 @@ public class SceneManagerCharSelect : MonoBehaviour
     void closehowtogetClick()
     {
         showinghowtoget = false;
-        HowToGet.GetComponent<HowToGetScript>().HideHowToGetWindoww();
+        HowToGet.GetComponent<HowToGetScript>().HideHowToGetWindow();
     }
 
     /// <summary>

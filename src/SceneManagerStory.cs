@@ -495,10 +495,10 @@ void Update () {
 	/// Collider2D form of the mouse-down handler, for 2D physics objects.
 	/// </summary>
 	void onMouse1Down2D(Vector2 mousepos) {
-		Vector3 tempvectorraycast = Camera.main.ScreenToWorldPoint(new Vector3(mousepos.x, mousepos.y,0));
+		Vector3 worldpoint = Camera.main.ScreenToWorldPoint(new Vector3(mousepos.x, mousepos.y,0));
 
-		Vector2 theRay2= new Vector2(tempvectorraycast.x, tempvectorraycast.y);
-		Collider2D hit2 =Physics2D.OverlapPoint (theRay2);
+		Vector2 point2D= new Vector2(worldpoint.x, worldpoint.y);
+		Collider2D hit2 =Physics2D.OverlapPoint (point2D);
 	
 		if (hit2 != null) {
 			checkCollisions(hit2.transform);

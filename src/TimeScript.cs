@@ -8,12 +8,11 @@ public class TimeScript : MonoBehaviour {
 	}
 	
 	void Update () {
-		// Despite the names, this is whole minutes and the seconds within the minute; 75.42 s
-		// shows as 1:15.42.
-		int seconds = Mathf.FloorToInt(Globals.timeran) / 60;
-		int secondsTens = Mathf.FloorToInt(Globals.timeran) % 60;
+		// Whole minutes and the seconds within the minute; 75.42 s shows as 1:15.42.
+		int minutes = Mathf.FloorToInt(Globals.timeran) / 60;
+		int seconds = Mathf.FloorToInt(Globals.timeran) % 60;
 		int centiseconds = Mathf.FloorToInt(Globals.timeran*100)%100;
 		
-		time.text = "TIME" + "\n" + seconds + ":" + secondsTens.ToString("00") + "." + centiseconds.ToString("00");
+		time.text = "TIME" + "\n" + minutes + ":" + seconds.ToString("00") + "." + centiseconds.ToString("00");
 	}
 }

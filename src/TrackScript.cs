@@ -22,8 +22,8 @@ public class TrackScript : MonoBehaviour {
 		// length of 100 places the marker 75% across the background.
 		if(washboat.localPosition.x > player.localPosition.x){
 			float washboatdist = washboat.localPosition.x - player.localPosition.x;
-			float whateveridontknow = tracklength - washboatdist;
-			float prctofpath = whateveridontknow / tracklength;
+			float distancecovered = tracklength - washboatdist;
+			float prctofpath = distancecovered / tracklength;
 			
 			float newx = bg.localPosition.x - ((bg.renderer.bounds).size.x*0.5f) + ((bg.renderer.bounds).size.x*prctofpath);
 			pos.localPosition = new Vector3(newx, pos.localPosition.y, pos.localPosition.z);

@@ -37,25 +37,25 @@ public class WashingtonBoat : MonoBehaviour {
                 // its 8.4 units. Above 100% it snaps to finalx and the level ends once.
                 float percent = Globals.distanceran / Globals.arcadetotaldistance;
                 if(percent > 1.0f){
-                    float localize = finalx;
-                    transform.localPosition = new Vector3(localize, transform.localPosition.y, transform.localPosition.z);
+                    float newx = finalx;
+                    transform.localPosition = new Vector3(newx, transform.localPosition.y, transform.localPosition.z);
                     Globals.GameState = Globals.gamestate.levelover;
                 }else{
                     // The 8.4-unit span matches the default 3.4 to -5.0 range. A different
                     // starting x keeps 8.4, so the end is not exactly finalx.
                     float distancetodrive = 8.4f * percent;
-                    float localize = initialx - distancetodrive;
-                    transform.localPosition = new Vector3(localize, transform.localPosition.y, transform.localPosition.z);
+                    float newx = initialx - distancetodrive;
+                    transform.localPosition = new Vector3(newx, transform.localPosition.y, transform.localPosition.z);
                 }
             }else if(Globals.GameState == Globals.gamestate.levelover){
                 //do nothing
             }else if(Globals.GameState == Globals.gamestate.leveloverleaving){
                 // At the level end, boat and player both move right at 8 units per second so the
                 // player rides off with the boat.
-                float localize = transform.localPosition.x + (Time.deltaTime * 8.0f);
-                transform.localPosition = new Vector3(localize, transform.localPosition.y, transform.localPosition.z);
-                localize = player.localPosition.x + (Time.deltaTime * 8.0f);
-                player.localPosition = new Vector3(localize, player.localPosition.y, player.localPosition.z);
+                float newx = transform.localPosition.x + (Time.deltaTime * 8.0f);
+                transform.localPosition = new Vector3(newx, transform.localPosition.y, transform.localPosition.z);
+                newx = player.localPosition.x + (Time.deltaTime * 8.0f);
+                player.localPosition = new Vector3(newx, player.localPosition.y, player.localPosition.z);
                 // endlevelplayed keeps the level-end sound to a single play.
                 if(transform.localPosition.x > 7.0f && !endlevelplayed){
                     if(Globals.audioOn){

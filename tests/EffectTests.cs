@@ -209,7 +209,7 @@ public class EffectTests : Fresh
 		Assert.True(StandIn.RunUntil(() => s.hint.text.Length > 0, 60));
 		Assert.False(s.hintWindow.moving);
 		Assert.True(StandIn.RunUntil(() => s.hint.text == "run 50 m in RUN \nmode ", 100));
-		howto.HideHowToGetWindoww();
+		howto.HideHowToGetWindow();
 		Assert.Equal(20f, howto.transform.localPosition.y);
 		Assert.False(s.hintWindow.gameObject.activeSelf);
 		Assert.Equal(0.1f, s.hintWindow.transform.localScale.x);
