@@ -263,7 +263,7 @@ public class EnemyDogScript : MonoBehaviour {
                     animator.Play("cannondogshoot", 0, 0.0f);
                     // The cannonball spawns at a fixed world point, not at the dog. z = 7 only
                     // sets its depth order.
-                    GameObject newcannonball = (GameObject) Instantiate(cannonballPrefab, new Vector3(2.0f, -2.1f, 7.0f), Quaternion.identity);   
+                    Instantiate(cannonballPrefab, new Vector3(2.0f, -2.1f, 7.0f), Quaternion.identity);   
                     Camera.main.GetComponent<SScamera>().startShake();
                     if(Globals.audioOn){
                         AudioSource.PlayClipAtPoint(cannonsound, transform.position);

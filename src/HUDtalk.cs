@@ -70,7 +70,7 @@ public class HUDtalk : MonoBehaviour {
 		charnum = 0;
 		
 		HUDdialogwindowcontainer.SetActive(true);
-		GrowAndShrink grow = (GrowAndShrink) HUDdialogwindowcontainer.GetComponent<GrowAndShrink>();
+		GrowAndShrink grow = HUDdialogwindowcontainer.GetComponent<GrowAndShrink>();
 		if(grow != null){
 			grow.StartEffect();
 		}

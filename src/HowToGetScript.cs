@@ -68,7 +68,7 @@ public class HowToGetScript : MonoBehaviour {
 		charnum = 0;
 		transform.localPosition = new Vector3(transform.localPosition.x, 0f, transform.localPosition.z);
 		HUDdialogwindowcontainer.SetActive(true);
-		GrowAndShrink grow = (GrowAndShrink) HUDdialogwindowcontainer.GetComponent<GrowAndShrink>();
+		GrowAndShrink grow = HUDdialogwindowcontainer.GetComponent<GrowAndShrink>();
 		if(grow != null){
 			grow.StartEffect();
 		}

@@ -150,7 +150,7 @@ public class InputManagerSideScroller : MonoBehaviour {
 		
 		HUDstartgame.localScale = new Vector3(5,5,5);
 		HUDmainmenu.localScale = new Vector3(5,5,5);
-		if(Application.loadedLevelName.ToString() == "levelscene") {
+		if(Application.loadedLevelName == "levelscene") {
 			HUDquit.localScale = new Vector3(4,4,4);
 		} else {
 			HUDquit.localScale = new Vector3(5,5,5);
@@ -244,7 +244,7 @@ public class InputManagerSideScroller : MonoBehaviour {
 			thingdown = collidedTransform;
 			// Pressed quit shrinks by one from its resting size: 4 to 3 in "levelscene", 5 to 4
 			// elsewhere.
-			if(Application.loadedLevelName.ToString() == "levelscene") {
+			if(Application.loadedLevelName == "levelscene") {
 				HUDquit.localScale = new Vector3(3,3,3);
 			} else {
 				HUDquit.localScale = new Vector3(4,4,4);

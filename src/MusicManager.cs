@@ -30,7 +30,7 @@ public class MusicManager : MonoBehaviour {
 			
 			// Arcade mode in "storyscene" maps arcadelevel 1 to 20 onto four tracks; a level
 			// outside that range leaves thislevelmusic null.
-			if(Application.loadedLevelName.ToString() == "storyscene") {
+			if(Application.loadedLevelName == "storyscene") {
 				if(Globals.GameMode == Globals.gamemode.arcade) {
 					if(Globals.arcadelevel == 1) { thislevelmusic = DrumsMusic; }
 					
@@ -76,7 +76,7 @@ public class MusicManager : MonoBehaviour {
 						}
 					} 
 				}
-			} else if(Application.loadedLevelName.ToString() == "levelscene") {
+			} else if(Application.loadedLevelName == "levelscene") {
 				// "levelscene" has its own level-to-track table, independent of GameMode.
 				if(Globals.arcadelevel == 1) { thislevelmusic = LevelMusicJusticeTheme; }
 				if(Globals.arcadelevel == 2) { thislevelmusic = LevelMusicJusticeTheme; }

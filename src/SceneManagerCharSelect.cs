@@ -63,7 +63,7 @@ public class SceneManagerCharSelect : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		Application.targetFrameRate = (60);
+		Application.targetFrameRate = 60;
 		
 		// The overlay starts fully opaque at y = 0 and covers the screen so the scene can fade in
 		// from white.
@@ -205,7 +205,7 @@ public class SceneManagerCharSelect : MonoBehaviour
 
     void OnTouchDown(Vector2 touch)
     {
-        Ray ray = Camera.main.ScreenPointToRay((Vector3)touch);
+        Ray ray = Camera.main.ScreenPointToRay(touch);
         RaycastHit hit;
 
         if (Physics.Raycast(ray, out hit, Mathf.Infinity))
@@ -217,7 +217,7 @@ public class SceneManagerCharSelect : MonoBehaviour
 
     void onMouse1Down(Vector2 mousepos)
     {
-        Ray ray = Camera.main.ScreenPointToRay((Vector3)mousepos);
+        Ray ray = Camera.main.ScreenPointToRay(mousepos);
         RaycastHit hit;
         if (Physics.Raycast(ray, out hit, Mathf.Infinity))
         {

@@ -520,7 +520,7 @@ void checkCollisions(Transform collidedTransform) {
 if (state != scenestate.waiting && state != scenestate.talking) return;
 
 
-if (collidedTransform == (Transform) advancebutton) {
+if (collidedTransform == advancebutton) {
 		if (Globals.audioOn) {
 		AudioSource.PlayClipAtPoint (menublipsound,transform.position);
 		}
@@ -530,7 +530,7 @@ if (collidedTransform == (Transform) advancebutton) {
 		return;
 
 }
-else if (collidedTransform == (Transform) skipbutton) {
+else if (collidedTransform == skipbutton) {
 		if (Globals.audioOn) {
 		AudioSource.PlayClipAtPoint (menublipsound,transform.position);
 		}
@@ -552,12 +552,12 @@ else if (collidedTransform == (Transform) skipbutton) {
 void checkUpCollisions(Transform collidedTransform) {
 if (state != scenestate.waiting && state != scenestate.talking) return;
 
-	if (collidedTransform == (Transform) advancebutton) {
-		if (thingdown == (Transform) advancebutton)
+	if (collidedTransform == advancebutton) {
+		if (thingdown == advancebutton)
 		advancebuttonClick();                                             
 	}
-	else if (collidedTransform == (Transform) skipbutton) {
-		if (thingdown == (Transform) skipbutton)
+	else if (collidedTransform == skipbutton) {
+		if (thingdown == skipbutton)
 		skipbuttonClick();                                                        	}
 
 	ResetButtons();
@@ -568,10 +568,10 @@ if (state != scenestate.waiting && state != scenestate.talking) return;
 /// </summary>
 void ButtonOrTouchUp() {
 if (state != scenestate.waiting && state != scenestate.talking) return;
-	if (thingdown == (Transform) advancebutton) {
+	if (thingdown == advancebutton) {
 		advancebuttonClick();                                             
 	}
-	else if (thingdown == (Transform) skipbutton) {
+	else if (thingdown == skipbutton) {
 		skipbuttonClick();
 	}
 	
