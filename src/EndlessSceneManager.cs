@@ -208,15 +208,13 @@ public class EndlessSceneManager : MonoBehaviour {
 	float GetGap(){
 		float minsize = 3f;
 		float maxsize = 4f;
-		float retVal = 3f;
 		
 		//gradually make the gaps a bit wider		
 		if(Globals.scrollspeed.x>21){minsize = 4f;maxsize = 5.25f;}
 		if(Globals.scrollspeed.x>26){minsize = 5.25f;maxsize = 6.5f;}
 		if(Globals.scrollspeed.x>30){minsize = 6.5f;maxsize = 7.75f;}
 		
-		retVal = Random.Range(minsize,maxsize);
-		return retVal;
+		return Random.Range(minsize,maxsize);
 	}
 	
 	// Update is called once per frame
@@ -636,7 +634,7 @@ public class EndlessSceneManager : MonoBehaviour {
 					// An empty state-0 berg gets a third power-up roll at its centre, where the
 					// dog would otherwise stand.
 					if(dogstate == Globals.enemydogtype.none){
-						PickPowerUp(new Vector3(p1.transform.localPosition.x,p1.transform.localPosition.y,p1.transform.localPosition.z));
+						PickPowerUp(p1.transform.localPosition);
 					}
 					PickPowerUp(new Vector3(p1.transform.localPosition.x-4f, p1.transform.localPosition.y,p1.transform.localPosition.z));
 					PickPowerUp(new Vector3(p1.transform.localPosition.x+4f, p1.transform.localPosition.y,p1.transform.localPosition.z));

@@ -31,7 +31,7 @@ public class HUDMoveScript : MonoBehaviour {
 	void Start () {
 		// Offsets are measured from this. A Move call made before Start has run would measure from
 		// the origin.
-		startpos = new Vector3(transform.localPosition.x, transform.localPosition.y, transform.localPosition.z);
+		startpos = transform.localPosition;
 	}
 	
 	public bool IsMoving() {

@@ -48,8 +48,7 @@ public class HUDtalk : MonoBehaviour {
 				state = talkstate.normal;
 			}
 			else{
-				string somestr = talktext.Substring(0,charnum);
-				HUDdialogtext.text = somestr;
+				HUDdialogtext.text = talktext.Substring(0,charnum);
 				charnum++;
 				pausetimer = 0.02f;
 			}

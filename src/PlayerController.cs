@@ -351,8 +351,7 @@ public class PlayerController : MonoBehaviour {
                     if (slowdowntimer <= 0)
                     {
                         stunslowincrements -= 1;
-                        float newspeed = Globals.minspeed;
-                        newspeed = Mathf.Max(Globals.minspeed, Globals.scrollspeed.x - 0.5f);
+                        float newspeed = Mathf.Max(Globals.minspeed, Globals.scrollspeed.x - 0.5f);
                         Globals.scrollspeed = new Vector2(newspeed, Globals.scrollspeed.y);
 
                         slowdowntimer = 0.1f;
@@ -500,11 +499,9 @@ public class PlayerController : MonoBehaviour {
                 speeduptimer -= Time.deltaTime;
                 if (speeduptimer <= 0)
                 {
-                    float newspeed = Globals.minspeed;
-
                     // Worked example: at 16.8 with maxspeed 20 the speed becomes 17.3, and the
                     // next interval becomes 0.75 seconds.
-                    newspeed = Mathf.Min(Globals.maxspeed, Globals.scrollspeed.x + 0.5f);
+                    float newspeed = Mathf.Min(Globals.maxspeed, Globals.scrollspeed.x + 0.5f);
 
                    
 
@@ -762,8 +759,7 @@ public class PlayerController : MonoBehaviour {
                     slowdowntimer -= Time.deltaTime;
                     if (slowdowntimer <= 0)
                     {
-                        float newspeed = Globals.minspeed;
-                            newspeed = Mathf.Max(Globals.minspeed, Globals.scrollspeed.x - 0.5f);
+                        float newspeed = Mathf.Max(Globals.minspeed, Globals.scrollspeed.x - 0.5f);
 
                             Globals.scrollspeed = new Vector2(newspeed, Globals.scrollspeed.y);
 

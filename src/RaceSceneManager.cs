@@ -137,7 +137,7 @@ public class RaceSceneManager : MonoBehaviour
 
         //set power ups
         PickPowerUp(new Vector3(platform2.transform.localPosition.x - 4f, platform2.transform.localPosition.y, platform2.transform.localPosition.z));
-        PickPowerUp(new Vector3(platform2.transform.localPosition.x, platform2.transform.localPosition.y, platform2.transform.localPosition.z));
+        PickPowerUp(platform2.transform.localPosition);
         PickPowerUp(new Vector3(platform2.transform.localPosition.x + 4f, platform2.transform.localPosition.y, platform2.transform.localPosition.z));
 
         // State 0 floes hold a dog between two side slots. Other states get no dog and one centre
@@ -754,7 +754,7 @@ public class RaceSceneManager : MonoBehaviour
                     //with no dog there is also a power up in the middle
                     if (dogstate == Globals.enemydogtype.none)
                     {
-                        PickPowerUp(new Vector3(p1.transform.localPosition.x, p1.transform.localPosition.y, p1.transform.localPosition.z));
+                        PickPowerUp(p1.transform.localPosition);
                     }
                     PickPowerUp(new Vector3(p1.transform.localPosition.x - 4f, p1.transform.localPosition.y, p1.transform.localPosition.z));
                     PickPowerUp(new Vector3(p1.transform.localPosition.x + 4f, p1.transform.localPosition.y, p1.transform.localPosition.z));

@@ -210,8 +210,7 @@ public class SceneManagerCharSelect : MonoBehaviour
 
         if (Physics.Raycast(ray, out hit, Mathf.Infinity))
         {
-            Transform collidedTransform = hit.collider.transform;
-            checkCollisions(collidedTransform);
+            checkCollisions(hit.collider.transform);
         }
     }
 
@@ -221,8 +220,7 @@ public class SceneManagerCharSelect : MonoBehaviour
         RaycastHit hit;
         if (Physics.Raycast(ray, out hit, Mathf.Infinity))
         {
-            Transform collidedTransform = hit.collider.transform;
-            checkCollisions(collidedTransform);
+            checkCollisions(hit.collider.transform);
         }
     }
 
@@ -238,8 +236,7 @@ public class SceneManagerCharSelect : MonoBehaviour
         Collider2D hitCollider = Physics2D.OverlapPoint(touchPosWorld2D);
         if (hitCollider != null)
         {
-            Transform collidedTransform = hitCollider.transform;
-            checkCollisions(collidedTransform);
+            checkCollisions(hitCollider.transform);
         }
     }
 

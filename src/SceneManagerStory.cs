@@ -418,8 +418,7 @@ void Update () {
 		else {
 		// The first pass shows zero characters; each step adds one, roughly 50 per second at the
 		// 1/50 s pause.
-		string Newstring = currentstring.Substring(0, charnum);
-		storytext.text = Newstring;
+		storytext.text = currentstring.Substring(0, charnum);
 		charnum ++;
 		// The pause is checked on the next frame, so the true rate is also limited by the frame
 		// rate of 60.

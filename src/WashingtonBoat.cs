@@ -37,8 +37,7 @@ public class WashingtonBoat : MonoBehaviour {
                 // its 8.4 units. Above 100% it snaps to finalx and the level ends once.
                 float percent = Globals.distanceran / Globals.arcadetotaldistance;
                 if(percent > 1.0f){
-                    float newx = finalx;
-                    transform.localPosition = new Vector3(newx, transform.localPosition.y, transform.localPosition.z);
+                    transform.localPosition = new Vector3(finalx, transform.localPosition.y, transform.localPosition.z);
                     Globals.GameState = Globals.gamestate.levelover;
                 }else{
                     // The 8.4-unit span matches the default 3.4 to -5.0 range. A different
