@@ -87,7 +87,7 @@ public class Globals
 	//INFORMATION FOR THIS LEVEL OR RUN
 	//INFORMATION FOR THIS LEVEL OR RUN
 	//*****************************************
-	public static float distanceran = 00.0f;					//how far have we ran?
+	public static float distanceran = 0.0f;					//how far have we ran?
 	public static float distanceranbest = 0.0f;					//how far have we ran best?
 
 	public static int coinscollected = 0;						//how many coins collected (only collected in high score)
@@ -109,7 +109,7 @@ public class Globals
 	public static int arcadelives = 3;							//lives remaining for arcade run
 	public static int arcadelevel = 1;							//Arcade Level (overall speed of characters) Determined from number of miles finished already
 	public static int arcadelevelactual = 1;					//Arcade Level (shows the lke Level 1-1, 1-2, 1-3 .... so this goes in sets of 5)
-	public static float minspeedadjust = 00.0f;					//minspeed for arcade run must be adjusted each stage by different amount
+	public static float minspeedadjust = 0.0f;					//minspeed for arcade run must be adjusted each stage by different amount
 	public static float arcadetotaldistance = 75.0f;			//target distance for each arcade level
 	public static float arcade1upnext = 10000.0f;				//score required for next 1up
 	public static bool arcade1up1 = false;						//flags for each 1up event

@@ -420,7 +420,7 @@ public class RaceSceneManager : MonoBehaviour
         {
             // Slows by 0.5 per frame, so a speed of 20 stops in 40 frames. Max holds it at exactly
             // 0, so the equality check below can succeed.
-            float speed = Mathf.Max(0f, Globals.scrollspeed.x + -0.5f);
+            float speed = Mathf.Max(0f, Globals.scrollspeed.x - 0.5f);
             Globals.scrollspeed = new Vector2(speed, Globals.scrollspeed.y);
 
             if (speed == 0f)
@@ -484,7 +484,7 @@ public class RaceSceneManager : MonoBehaviour
             // white.
             opaquelayer.renderer.material.color = new Color(1.0f, 1.0f, 1.0f, 0f);
             opaquelayer.transform.localPosition = new Vector3(opaquelayer.transform.localPosition.x, 0f, opaquelayer.transform.localPosition.z);
-            fadeValue = 00f;
+            fadeValue = 0f;
             fadeouttimer = 1f;
             Globals.GameState = Globals.gamestate.fadingout;
         }

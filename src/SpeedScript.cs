@@ -41,7 +41,7 @@ public class SpeedScript : MonoBehaviour {
 		// Below minimum speed every mark is white.
 		if(floored < Globals.minspeedabsolute*2){
 			//no goal, no color
-			for(int i = 0; i < 10; i++){
+			for(int i = 0; i < SpeedMarksSprRend.Length; i++){
 				ColorMark(i, whitecolor);
 			}
 			
@@ -50,7 +50,7 @@ public class SpeedScript : MonoBehaviour {
 		else if(floored < (Globals.minspeedabsolute * 2) + 11){
 			int floor = floored - (Globals.minspeedabsolute*2);
 			
-			for(int i = 0; i < 10; i++){
+			for(int i = 0; i < SpeedMarksSprRend.Length; i++){
 				if(floor > 0){
 					floor--;
 					ColorMark(i, redcolor);
@@ -64,7 +64,7 @@ public class SpeedScript : MonoBehaviour {
 		else if(floored < (Globals.minspeedabsolute * 2) + 21){
 			int floor = floored - (Globals.minspeedabsolute*2 + 10);
 			
-			for(int i = 0; i < 10; i++){
+			for(int i = 0; i < SpeedMarksSprRend.Length; i++){
 				if(floor > 0){
 					floor--;
 					ColorMark(i, pinkcolor);
@@ -78,7 +78,7 @@ public class SpeedScript : MonoBehaviour {
 		else if(floored < (Globals.minspeedabsolute * 2) + 31){
 			int floor = floored - (Globals.minspeedabsolute*2 + 20);
 			
-			for(int i = 0; i < 10; i++){
+			for(int i = 0; i < SpeedMarksSprRend.Length; i++){
 				if(floor > 0){
 					floor--;
 					ColorMark(i, purplecolor);
