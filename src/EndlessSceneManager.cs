@@ -547,7 +547,7 @@ public class EndlessSceneManager : MonoBehaviour {
 	}
 	
 	void MoveIceFront(float deltatime){
-		// see above comments on MovieHills() for movement system.
+		// see above comments on MoveHills() for movement system.
 		icefront1.rigidbody2D.velocity = icefrontmovement;
 		icefront2.rigidbody2D.velocity = icefrontmovement;
 		icefront3.rigidbody2D.velocity = icefrontmovement;
@@ -559,7 +559,7 @@ public class EndlessSceneManager : MonoBehaviour {
 	
 	void MoveIceRear(float deltatime){
 		
-		// see above comments on MovieHills() for movement system.
+		// see above comments on MoveHills() for movement system.
 		icerear1.rigidbody2D.velocity = icerearmovement;
 		icerear2.rigidbody2D.velocity = icerearmovement;
 		icerear3.rigidbody2D.velocity = icerearmovement;
