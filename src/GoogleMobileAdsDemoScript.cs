@@ -47,7 +47,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
 	{
 		if (bannerView != null) {
 			bannerView.Hide ();
-			print("HIDE A BANNER");;
+			print("HIDE A BANNER");
 		}
 	}
 

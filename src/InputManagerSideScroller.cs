@@ -106,8 +106,8 @@ public class InputManagerSideScroller : MonoBehaviour {
 	/// jump.
 	/// </summary>
 	void onMouse1Down2D(Vector2 mousepos) {
-		Vector3 wp = Camera.main.ScreenToWorldPoint(mousepos);
-	    Vector2 touchPos = new Vector2(wp.x, wp.y);
+		Vector3 worldpos = Camera.main.ScreenToWorldPoint(mousepos);
+	    Vector2 touchPos = new Vector2(worldpos.x, worldpos.y);
 	    Collider2D hit = Physics2D.OverlapPoint(touchPos);
 	    if (hit != null) {
 	       checkCollisions(hit.transform);

@@ -253,13 +253,13 @@ public class IntroSceneManager : MonoBehaviour {
 	/// </summary>
 	void onMouse1Down2D(Vector2 mousepos) { // testing 2d Raycasting vs plain ole Physics Raycasting.  2d isn't being used
 
-		Vector2 v2;
-		Vector3 v3;
+		Vector2 touchPos;
+		Vector3 worldpos;
 
 		//check for grabbing and rotating collider objects
-		v3 = Camera.main.ScreenToWorldPoint(mousepos);
-		v2 = new Vector2(v3.x,v3.y);
-		Collider2D hit = Physics2D.OverlapPoint(v2);
+		worldpos = Camera.main.ScreenToWorldPoint(mousepos);
+		touchPos = new Vector2(worldpos.x,worldpos.y);
+		Collider2D hit = Physics2D.OverlapPoint(touchPos);
 		if(hit != null) {
 			checkCollisions(hit.transform);
 		}

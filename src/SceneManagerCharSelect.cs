@@ -231,9 +231,9 @@ public class SceneManagerCharSelect : MonoBehaviour
     void onMouse1Down2D(Vector2 mousepos)
     {
         Vector3 worldpos = Camera.main.ScreenToWorldPoint(mousepos);
-        Vector2 touchPosWorld2D = new Vector2(worldpos.x, worldpos.y);
+        Vector2 touchPos = new Vector2(worldpos.x, worldpos.y);
 
-        Collider2D hitCollider = Physics2D.OverlapPoint(touchPosWorld2D);
+        Collider2D hitCollider = Physics2D.OverlapPoint(touchPos);
         if (hitCollider != null)
         {
             checkCollisions(hitCollider.transform);

@@ -494,10 +494,10 @@ void Update () {
 	/// Collider2D form of the mouse-down handler, for 2D physics objects.
 	/// </summary>
 	void onMouse1Down2D(Vector2 mousepos) {
-		Vector3 worldpoint = Camera.main.ScreenToWorldPoint(new Vector3(mousepos.x, mousepos.y,0));
+		Vector3 worldpos = Camera.main.ScreenToWorldPoint(new Vector3(mousepos.x, mousepos.y,0));
 
-		Vector2 point2D= new Vector2(worldpoint.x, worldpoint.y);
-		Collider2D hit2 =Physics2D.OverlapPoint (point2D);
+		Vector2 touchPos= new Vector2(worldpos.x, worldpos.y);
+		Collider2D hit2 =Physics2D.OverlapPoint (touchPos);
 	
 		if (hit2 != null) {
 			checkCollisions(hit2.transform);
